@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class WechselScript : MonoBehaviour
+{
+    /// <summary>
+    /// Assigned by the piece that last landed on an "A" field.
+    /// </summary>
+    public Spieler Spielre;
+    private void OnMouseDown()
+    {
+        // Each click shows another random action, and repeats are possible.
+        Spielre.A();
+    }
+}

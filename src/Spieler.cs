@@ -56,8 +56,8 @@ public class Spieler : MonoBehaviour
     public void gewurfelt(int a)
     {
         Feld += a;
-        // The move wraps after 50, so a piece on field 48 rolling 5 ends on field 2.
-        Feld = Feld % 51;
+        // The move wraps after 51, so a piece on field 48 rolling 5 ends on field 1.
+        Feld = Feld % 52;
         Vector3 b = new Vector3(Felder[Feld].x, 0, Felder[Feld].y) + Zusatz;
         transform.position = b;
         AufgabenText.text = Aufgaben[Feld];

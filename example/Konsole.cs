@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class Konsole
 {
-    public const float Schritt = 0.02f;
+    const float Schritt = 0.02f;
 
     public static void Main()
     {

@@ -175,7 +175,7 @@ namespace UnityEngine
                 invokes.Remove(invoke);
                 invoke.behaviour.Call(invoke.method);
             }
-            Continue(r => !(r.wait is WaitForEndOfFrame) && r.due <= time);
+            Continue(r => r.wait == null ? r.due < time : !(r.wait is WaitForEndOfFrame) && r.due <= time);
             Continue(r => r.wait is WaitForEndOfFrame);
             foreach (GameObject obj in toDestroy) obj.transform.Siblings().Remove(obj.transform);
             toDestroy.Clear();

@@ -41,7 +41,7 @@ public static class Konsole
             feld.text = teile.Length > 2 ? teile[2] : string.Empty;
             if (Szenen.Eingaben.TryGetValue(ziel, out Action<string> ereignis)) ereignis(feld.text);
         }
-        else if (teile[0] == "click" && ziel?.GetComponent<Button>() != null) ziel.GetComponent<Button>().onClick.Invoke();
+        else if (teile[0] == "click" && ziel?.GetComponent<Button>() is Button knopf) knopf.onClick.Invoke();
         else if (teile[0] == "click" && ziel?.GetComponent<Collider>() is Collider collider && collider.enabled) ziel.SendMessage("OnMouseDown");
         else
         {

@@ -33,6 +33,8 @@ public class NeuerSpieler : MonoBehaviour
     {
         // A start field is required. An empty name, unlike in StartGame, is kept as is.
         if (FeldText.text == string.Empty) return;
+        // Non-numeric text makes int.Parse throw here, before any player is added.
+        int Feld = int.Parse(FeldText.text);
         int Zahl = HoldScript.AnzahlSpieler;
         HoldScript.AnzahlSpieler++;
         string[] Alt1 = HoldScript.SpielerNamen;
@@ -50,8 +52,7 @@ public class NeuerSpieler : MonoBehaviour
         HoldScript.SpielerNamen[i] = NameText.text;
         HoldScript.AlleSpieler[i] = Instantiate(HoldScript.Spieler);
         // Spieler.Start wraps this value with % 51, so an entry of 60 places the piece on field 9.
-        // Non-numeric text makes int.Parse throw.
-        HoldScript.AlleSpieler[i].GetComponent<Spieler>().Feld = int.Parse(FeldText.text);
+        HoldScript.AlleSpieler[i].GetComponent<Spieler>().Feld = Feld;
         // The old count becomes the new player's index and selects its position offset.
         HoldScript.AlleSpieler[i].GetComponent<Spieler>().SpielerZahl = Zahl;
         HoldScript.AlleSpieler[i].GetComponent<Spieler>().Wechsel = HoldScript.Wechsel;

@@ -21,7 +21,6 @@ public class Wurfel : MonoBehaviour
 
     private void Ende()
     {
-        DarfWurfeln = true;
         Vector3 Euler = transform.eulerAngles;
         // Angles are snapped to tens, then wrapped. For example, 357 rounds to 360 and wraps to 0,
         // and 88.9 rounds to 90.
@@ -67,12 +66,16 @@ public class Wurfel : MonoBehaviour
             Invoke("AmWurfeln", 1.0f);
             return;
         }
-        // Only a recognised face moves the current player.
+        // Only a recognised face frees the die and moves the current player, so no click starts a
+        // second throw while the die is thrown again.
+        DarfWurfeln = true;
         Player = HoldScript.AlleSpieler[SpielerAnDerReihe].GetComponent<Spieler>();
         Player.gewurfelt(Zahl);
         Spieler S;
+        int Schritte = 0;
         do
         {
+            Schritte++;
             SpielerAnDerReihe += 1;
             // Reading the count on every pass means players added mid-game join the rotation.
             SpielerAnDerReihe = SpielerAnDerReihe % HoldScript.AnzahlSpieler;
@@ -111,7 +114,9 @@ public class Wurfel : MonoBehaviour
                 S.Dialekt = false;
             }
         }
-        while (S.Aussetzten == true);
+        // A player reached again in the same pass still has the flag, so the pass ends after one full
+        // round: when every player must sit out, each is passed over once.
+        while (S.Aussetzten == true && Schritte <= HoldScript.AnzahlSpieler);
         InfoText.text = HoldScript.SpielerNamen[SpielerAnDerReihe] + " darf würfeln";
         // The die is parked without gravity until the next throw.
         Body.useGravity = false;

@@ -141,13 +141,16 @@ public class SpielTests
     [Fact]
     public void Wurf_OhneSeiteWirdWiederholtBisEineObenLiegt()
     {
-        Brett(1);
+        Brett(2);
         Wurf(30, 0);
         Assert.Equal(0, Figur(0).Feld);
-        Spiele("wait 0.8");
+        // A click while the die is thrown again starts no second throw.
+        Spiele("click Brett", "wait 0.8");
         GameObject.Find("Wurfel").transform.eulerAngles = new Vector3(90, 0, 0);
-        Spiele("wait 0.7");
+        Spiele("wait 1.5");
         Assert.Equal(1, Figur(0).Feld);
+        Assert.Equal(0, Figur(1).Feld);
+        Assert.Equal("Spieler2 darf würfeln", Anzeige("Info"));
     }
 
     [Theory]
@@ -192,6 +195,12 @@ public class SpielTests
         Assert.Equal("Spieler2 darf würfeln", Anzeige("Info"));
         Wurf(90, 0);
         Assert.Equal("Spieler1 darf würfeln", Anzeige("Info"));
+        // The only player is passed over once and throws again.
+        Brett(1);
+        Figur(0).Feld = 10;
+        Wurf(0, 0);
+        Wurf(90, 0);
+        Assert.Equal(14, Figur(0).Feld);
     }
 
     [Theory]

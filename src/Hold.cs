@@ -131,7 +131,7 @@ public class Hold : MonoBehaviour
     {
         // The board's collider acts as the throw trigger. The coroutine itself checks whether a
         // throw is currently allowed.
-        StartCoroutine(WurfelScript.UUpdate());
+        StartCoroutine(WurfelScript.Werfen());
     }
     public void Offnen(int a)
     {

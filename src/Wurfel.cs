@@ -85,32 +85,32 @@ public class Wurfel : MonoBehaviour
             if (S.Regel > 0)
             {
                 if (S.Regel == 1)
-                    StartCoroutine(NamenVerboten(HoldScript.SpielerNamen[SpielerAnDerReihe] + "s \n Regel aufgehoben"));
+                    StartCoroutine(Meldung(HoldScript.SpielerNamen[SpielerAnDerReihe] + "s \n Regel aufgehoben"));
                 S.Regel--;
             }
             if (S.NamenVerboten > 0)
             {
                 if (S.NamenVerboten == 1)
                 {
-                    StartCoroutine(NamenVerboten(HoldScript.SpielerNamen[SpielerAnDerReihe] + ": \n Namen erlaubt"));
+                    StartCoroutine(Meldung(HoldScript.SpielerNamen[SpielerAnDerReihe] + ": \n Namen erlaubt"));
                 }
                 S.NamenVerboten--;
             }
             if (S.QuestionMaster > 0)
             {
                 if (S.QuestionMaster == 1)
-                    StartCoroutine(NamenVerboten(HoldScript.SpielerNamen[SpielerAnDerReihe] + ": \n Questionmaster beendet"));
+                    StartCoroutine(Meldung(HoldScript.SpielerNamen[SpielerAnDerReihe] + ": \n Questionmaster beendet"));
                 S.QuestionMaster--;
             }
             if (S.Aussetzten)
             {
                 // The flag is cleared only after a short wait. It stays true for the loop
                 // condition below, so this player is passed over once.
-                StartCoroutine(Unnotig(SpielerAnDerReihe));
+                StartCoroutine(AussetzenAufheben(SpielerAnDerReihe));
             }
             if (S.Dialekt)
             {
-                StartCoroutine(NamenVerboten(HoldScript.SpielerNamen[SpielerAnDerReihe] + ": \n Dialekt beendet"));
+                StartCoroutine(Meldung(HoldScript.SpielerNamen[SpielerAnDerReihe] + ": \n Dialekt beendet"));
                 S.Dialekt = false;
             }
         }
@@ -123,21 +123,21 @@ public class Wurfel : MonoBehaviour
         transform.position = new Vector3(2, 1, -4);
     }
 
-    IEnumerator NamenVerboten(string asd)
+    IEnumerator Meldung(string Nachricht)
     {
-        ExtraText.text = asd;
+        ExtraText.text = Nachricht;
         yield return new WaitForSeconds(2.5f);
         ExtraText.text = string.Empty;
     }
 
-    IEnumerator Unnotig(int asd)
+    IEnumerator AussetzenAufheben(int Nummer)
     {
         // The wait lets the do-while in Ende finish before the skip flag clears.
         yield return new WaitForSeconds(.03f);
-        HoldScript.AlleSpieler[asd].GetComponent<Spieler>().Aussetzten = false;
+        HoldScript.AlleSpieler[Nummer].GetComponent<Spieler>().Aussetzten = false;
     }
 
-    public IEnumerator UUpdate()
+    public IEnumerator Werfen()
     {
         // Started from Hold.OnMouseDown. DarfWurfeln is checked only after the frame ends.
         yield return new WaitForEndOfFrame();

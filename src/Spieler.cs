@@ -53,13 +53,12 @@ public class Spieler : MonoBehaviour
         // Looked up by name, so the scene needs exactly one object called "Aufgaben".
         AufgabenText = GameObject.Find("Aufgaben").GetComponent<TextMesh>();
     }
-    public void gewurfelt(int a)
+    public void gewurfelt(int Zahl)
     {
-        Feld += a;
+        Feld += Zahl;
         // The move wraps after 51, so a piece on field 48 rolling 5 ends on field 1.
         Feld = Feld % 52;
-        Vector3 b = new Vector3(Felder[Feld].x, 0, Felder[Feld].y) + Zusatz;
-        transform.position = b;
+        transform.position = new Vector3(Felder[Feld].x, 0, Felder[Feld].y) + Zusatz;
         AufgabenText.text = Aufgaben[Feld];
 
         // Tasks are matched by their exact text, so editing a string in Aufgaben also changes
@@ -75,7 +74,7 @@ public class Spieler : MonoBehaviour
         else if (Aufgaben[Feld] == "4 Felder zurück")
         {
             Felderzurück = 4;
-            Invoke("VierFelder", 0.8f);
+            Invoke("FelderZuruck", 0.8f);
         }
         else if (Aufgaben[Feld] == "Regel")
         {
@@ -95,7 +94,7 @@ public class Spieler : MonoBehaviour
         else if (Aufgaben[Feld] == "2 Felder zurück")
         {
             Felderzurück = 2;
-            Invoke("VierFelder", 0.8f);
+            Invoke("FelderZuruck", 0.8f);
         }
         else if (Aufgaben[Feld] == "Questionmaster")
         {
@@ -109,17 +108,16 @@ public class Spieler : MonoBehaviour
         else if (Aufgaben[Feld] == "Ziel")
         {
             Felderzurück = 51;
-            Invoke("VierFelder", 0.8f);
+            Invoke("FelderZuruck", 0.8f);
         }
     }
 
-    private void VierFelder()
+    private void FelderZuruck()
     {
         // Field 9 moves back to 5, and fields 18 and 31 move back to 16 and 29. Only the text of
         // the destination field is shown; its effect is not applied.
         Feld -= Felderzurück;
-        Vector3 b = new Vector3(Felder[Feld].x, 0, Felder[Feld].y) + Zusatz;
-        transform.position = b;
+        transform.position = new Vector3(Felder[Feld].x, 0, Felder[Feld].y) + Zusatz;
         AufgabenText.text = Aufgaben[Feld];
     }
 

@@ -16,7 +16,7 @@ public class FarbButton : MonoBehaviour
         Farbauswahl = gameObject.transform.parent.parent.GetChild(5).gameObject;
     }
 
-    public void Beispiel()
+    public void FarbauswahlOffnen()
     {
         // Store the row index first so Hold.Offnen knows which button to recolour.
         HoldScript.ButtonAusgewahlt = Zahl;

@@ -77,19 +77,19 @@ public class Hold : MonoBehaviour
             {
                 for (int i = AnzahlSpieler; i < NeueZahl; i++)
                 {
-                    GameObject Feldd = Instantiate(EingabeFeld, InputHold.transform);
+                    GameObject Kopie = Instantiate(EingabeFeld, InputHold.transform);
                     // Rows stack 40 units apart, so the fourth row (i = 3) sits at y = -120.
-                    Feldd.transform.localPosition = new Vector3(0, -i * 40, 0);
-                    Feldd.transform.GetChild(0).GetComponent<Text>().text = "Spielername" + (i + 1).ToString();
+                    Kopie.transform.localPosition = new Vector3(0, -i * 40, 0);
+                    Kopie.transform.GetChild(0).GetComponent<Text>().text = "Spielername" + (i + 1).ToString();
 
-                    Feldd = Instantiate(FarbButton, ButtonHold.transform);
-                    Feldd.transform.localPosition = new Vector3(0, -i * 40, 0);
+                    Kopie = Instantiate(FarbButton, ButtonHold.transform);
+                    Kopie.transform.localPosition = new Vector3(0, -i * 40, 0);
                     // Each new row starts with a random colour until one is picked from the
                     // palette.
-                    Feldd.GetComponent<Image>().color = Random.ColorHSV();
-                    Feldd.GetComponent<Button>().onClick.AddListener(Feldd.GetComponent<FarbButton>().Beispiel);
-                    Feldd.GetComponent<FarbButton>().Zahl = i;
-                    Feldd.GetComponent<FarbButton>().HoldScript = gameObject.GetComponent<Hold>();
+                    Kopie.GetComponent<Image>().color = Random.ColorHSV();
+                    Kopie.GetComponent<Button>().onClick.AddListener(Kopie.GetComponent<FarbButton>().FarbauswahlOffnen);
+                    Kopie.GetComponent<FarbButton>().Zahl = i;
+                    Kopie.GetComponent<FarbButton>().HoldScript = gameObject.GetComponent<Hold>();
                 }
             }
             else if (NeueZahl < AnzahlSpieler)

@@ -37,17 +37,17 @@ public class NeuerSpieler : MonoBehaviour
         int Feld = int.Parse(FeldText.text);
         int Zahl = HoldScript.AnzahlSpieler;
         HoldScript.AnzahlSpieler++;
-        string[] Alt1 = HoldScript.SpielerNamen;
+        string[] AlteNamen = HoldScript.SpielerNamen;
         // The arrays are grown by one and the existing players are copied over unchanged, so turn
         // indices stay the same.
         HoldScript.SpielerNamen = new string[Zahl + 1];
-        GameObject[] Alt2 = HoldScript.AlleSpieler;
+        GameObject[] AlteSpieler = HoldScript.AlleSpieler;
         HoldScript.AlleSpieler = new GameObject[Zahl + 1];
         int i = 0;
         for (; i < Zahl; i++)
         {
-            HoldScript.SpielerNamen[i] = Alt1[i];
-            HoldScript.AlleSpieler[i] = Alt2[i];
+            HoldScript.SpielerNamen[i] = AlteNamen[i];
+            HoldScript.AlleSpieler[i] = AlteSpieler[i];
         }
         HoldScript.SpielerNamen[i] = NameText.text;
         HoldScript.AlleSpieler[i] = Instantiate(HoldScript.Spieler);

@@ -69,7 +69,7 @@ public class Spieler : MonoBehaviour
             // piece so clicks reroll its task.
             Invoke("A", 0.8f);
             Wechsel.SetActive(true);
-            Wechsel.GetComponent<WechselScript>().Spielre = gameObject.GetComponent<Spieler>();
+            Wechsel.GetComponent<WechselScript>().SpielerScript = gameObject.GetComponent<Spieler>();
         }
         else if (Aufgaben[Feld] == "4 Felder zurück")
         {

@@ -133,18 +133,18 @@ public class Hold : MonoBehaviour
         // throw is currently allowed.
         StartCoroutine(WurfelScript.Werfen());
     }
-    public void Offnen(int a)
+    public void Offnen(int FarbNummer)
     {
         // While the setup list is visible, the chosen colour goes to the selected row. Otherwise
         // it goes to the swatch in the join-mid-game dialog.
         if (InputHold.activeInHierarchy)
         {
-            // Palette entry a is child a + 1.
-            ButtonHold.transform.GetChild(ButtonAusgewahlt).GetComponent<Image>().color = Farbauswahl.transform.GetChild(a + 1).GetComponent<Image>().color;
+            // Palette entry FarbNummer is child FarbNummer + 1.
+            ButtonHold.transform.GetChild(ButtonAusgewahlt).GetComponent<Image>().color = Farbauswahl.transform.GetChild(FarbNummer + 1).GetComponent<Image>().color;
         }
         else
         {
-            NeuerSpielerFarbe.color = Farbauswahl.transform.GetChild(a + 1).GetComponent<Image>().color;
+            NeuerSpielerFarbe.color = Farbauswahl.transform.GetChild(FarbNummer + 1).GetComponent<Image>().color;
         }
     }
     public void schliesen()
